@@ -1637,7 +1637,6 @@ namespace TorneVik
                             r13.Foreground = new SolidColorBrush(Colors.Blue);
                             r13.MouseEnter += new System.Windows.Input.MouseEventHandler(this.RunOnDoc1SNMouseEnter);
                             r13.MouseLeave += new System.Windows.Input.MouseEventHandler(this.RunOnDoc1SNMouseLeave);
-                            p12.Inlines.Add(r13);
                             // The SN hover handler reads the book from Tag to choose the lexicon,
                             // so Tag must be set to the book key.
                             r13.Tag = engsx;
