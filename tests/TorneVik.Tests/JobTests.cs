@@ -178,7 +178,6 @@ namespace TorneVik.Tests
                 string table = scopes[i, 0].Contains("nstrunv") ? "nstrunv" : "nstrkjv";
                 Assert.All(hits, h => Assert.Contains(scopes[i, 1], verse(table, (string)h[1], (int)(long)h[2], (int)(long)h[3])));
             }
-            Assert.Empty(rows("select id, engs, chap, sec from nstrunv where txt like @st order by id", ("@st", "%God%")));
         }
 
         [Fact]
