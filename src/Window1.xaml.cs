@@ -2622,7 +2622,7 @@ namespace TorneVik
                 // verse stay the same.
                 if ( i >= 100)
                 {
-                    i = 9999;
+                    i = row;
                 }
             }
         }
