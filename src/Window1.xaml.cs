@@ -319,7 +319,7 @@ namespace TorneVik
             {
                 while (rd.Read() == true)
                 {
-                    wv = rd.GetString(0).ToString();
+                    wv = rd.GetString(0);
                     Paragraph h1 = new Paragraph();
                     // Hebrew reads right to left, so the verse heading is right-aligned. The Greek
                     // version of this method aligns it left.
@@ -333,7 +333,7 @@ namespace TorneVik
                     h1.Inlines.Add(r1);
                     myFlowDoc.Blocks.Add(h1);
                     //
-                    wv = rd.GetString(1).ToString();
+                    wv = rd.GetString(1);
                     Paragraph h2 = new Paragraph();
                     h2.TextAlignment = TextAlignment.Left;
                     Run r2 = new Run(wv);
@@ -394,7 +394,7 @@ namespace TorneVik
                     Run r11 = new Run(wv);
                     r11.FontSize = 14;
                     r11.Foreground = new SolidColorBrush(Colors.Black);
-                    wv = rd.GetString(0).ToString();
+                    wv = rd.GetString(0);
                     Run r12 = new Run(wv);
                     r12.FontSize = 16;
                     r12.Foreground = new SolidColorBrush(Colors.Blue);
@@ -412,7 +412,7 @@ namespace TorneVik
                     Run r13 = new Run(wv);
                     r13.FontSize = 14;
                     r13.Foreground = new SolidColorBrush(Colors.Black);
-                    wv = rd.GetString(1).ToString();
+                    wv = rd.GetString(1);
                     Run r14 = new Run(wv);
                     r14.FontSize = 14;
                     r14.Foreground = new SolidColorBrush(Colors.OrangeRed);
@@ -434,7 +434,7 @@ namespace TorneVik
                     r15.Foreground = new SolidColorBrush(Colors.Black);
                     p14.Inlines.Add(r15);
                     //轉換使用，完全非常重要的部份
-                    wv = rd.GetString(2).ToString();
+                    wv = rd.GetString(2);
                     wf = "";
                     m = 0;
                     for (n = 0; n <= wv.Length - 1; n++)
@@ -501,7 +501,7 @@ namespace TorneVik
                     Run r21 = new Run(wv);
                     r21.FontSize = 14;
                     r21.Foreground = new SolidColorBrush(Colors.Black);
-                    wv = rd.GetString(3).ToString();
+                    wv = rd.GetString(3);
                     Run r22 = new Run(wv);
                     r22.FontSize = 16;
                     r22.Foreground = new SolidColorBrush(Colors.Blue);
@@ -519,7 +519,7 @@ namespace TorneVik
                     Run r23 = new Run(wv);
                     r23.FontSize = 14;
                     r23.Foreground = new SolidColorBrush(Colors.Black);
-                    wv = rd.GetString(4).ToString();
+                    wv = rd.GetString(4);
                     Run r24 = new Run(wv);
                     r24.FontSize = 14;
                     r24.Foreground = new SolidColorBrush(Colors.Black);
@@ -538,7 +538,7 @@ namespace TorneVik
                     r25.Foreground = new SolidColorBrush(Colors.Black);
                     p20.Inlines.Add(r25);
                     //轉換使用，完全非常重要的部份
-                    wv = rd.GetString(5).ToString();
+                    wv = rd.GetString(5);
                     wf = "";
                     m = 0;
                     for (n = 0; n <= wv.Length - 1; n++)
@@ -665,7 +665,7 @@ namespace TorneVik
             {
                 while (rd.Read() == true)
                 {
-                    wv = rd.GetString(0).ToString();
+                    wv = rd.GetString(0);
                     Paragraph h1 = new Paragraph();
                     // Greek reads left to right, so the heading and the word cells are
                     // left-aligned, unlike the Hebrew pane.
@@ -677,7 +677,7 @@ namespace TorneVik
                     h1.Inlines.Add(r1);
                     myFlowDoc.Blocks.Add(h1);
                     //
-                    wv = rd.GetString(1).ToString();
+                    wv = rd.GetString(1);
                     Paragraph h2 = new Paragraph();
                     h2.TextAlignment = TextAlignment.Left;
                     Run r2 = new Run(wv);
@@ -735,7 +735,7 @@ namespace TorneVik
                     Run r11 = new Run(wv);
                     r11.FontSize = 14;
                     r11.Foreground = new SolidColorBrush(Colors.Black);
-                    wv = rd.GetString(0).ToString();
+                    wv = rd.GetString(0);
                     Run r12 = new Run(wv);
                     r12.FontSize = 16;
                     r12.Foreground = new SolidColorBrush(Colors.Blue);
@@ -753,7 +753,7 @@ namespace TorneVik
                     Run r13 = new Run(wv);
                     r13.FontSize = 14;
                     r13.Foreground = new SolidColorBrush(Colors.Black);
-                    wv = rd.GetString(1).ToString();
+                    wv = rd.GetString(1);
                     Run r14 = new Run(wv);
                     r14.FontSize = 14;
                     r14.Foreground = new SolidColorBrush(Colors.OrangeRed);
@@ -775,7 +775,7 @@ namespace TorneVik
                     r15.Foreground = new SolidColorBrush(Colors.Black);
                     // tp is the part-of-speech code. It also chooses which grammar decoder runs
                     // below, so the codes listed there must stay in step with this list.
-                    tp = rd.GetString(2).ToString();
+                    tp = rd.GetString(2);
                     // A code missing from this list leaves wv at its previous value, so the cell
                     // shows the label 詞性 instead of a part of speech.
                     if (tp == "n") { wv = "名詞"; }
@@ -816,7 +816,7 @@ namespace TorneVik
                     // c, p or d) shows 字彙分析 in the value cell.
                     wf = wv;
                     //轉換使用
-                    wv = rd.GetString(3).ToString();
+                    wv = rd.GetString(3);
                     // Nouns and all pronoun kinds share one code layout by position: case, number,
                     // gender, person. Each position is read only if the trimmed code is long
                     // enough, and unknown letters add nothing.
@@ -985,7 +985,7 @@ namespace TorneVik
                     Run r19 = new Run(wv);
                     r19.FontSize = 14;
                     r19.Foreground = new SolidColorBrush(Colors.Black);
-                    wv = rd.GetString(4).ToString();
+                    wv = rd.GetString(4);
                     Run r20 = new Run(wv);
                     r20.FontSize = 16;
                     r20.Foreground = new SolidColorBrush(Colors.Blue);
@@ -1003,7 +1003,7 @@ namespace TorneVik
                     Run r21 = new Run(wv);
                     r21.FontSize = 14;
                     r21.Foreground = new SolidColorBrush(Colors.Black);
-                    wv = rd.GetString(5).ToString();
+                    wv = rd.GetString(5);
                     Run r22 = new Run(wv);
                     r22.FontSize = 14;
                     r22.Foreground = new SolidColorBrush(Colors.Black);
@@ -1022,7 +1022,7 @@ namespace TorneVik
                     r23.Foreground = new SolidColorBrush(Colors.Black);
                     p21.Inlines.Add(r23);
                     //轉換使用，完全非常重要的部份
-                    wv = rd.GetString(6).ToString();
+                    wv = rd.GetString(6);
                     wf = "";
                     m = 0;
                     for (n = 0; n <= wv.Length - 1; n++)
@@ -1141,7 +1141,7 @@ namespace TorneVik
             {
                 while (rdstar.Read() == true)
                 {
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     Paragraph p1 = new Paragraph();
                     Run u1 = new Run(txt);
                     u1.Foreground = new SolidColorBrush(Colors.Black);
@@ -1166,7 +1166,7 @@ namespace TorneVik
             {
                 while (rdstar.Read() == true)
                 {
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     Paragraph p1 = new Paragraph();
                     Run u1 = new Run(txt);
                     u1.Foreground = new SolidColorBrush(Colors.Black);
@@ -1217,7 +1217,7 @@ namespace TorneVik
             {
                 while (rdstar.Read() == true)
                 {
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     Paragraph p1 = new Paragraph();
                     Run u1 = new Run(txt);
                     u1.Foreground = new SolidColorBrush(Colors.Black);
@@ -1239,7 +1239,7 @@ namespace TorneVik
             {
                 while (rdstar.Read() == true)
                 {
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     Paragraph p1 = new Paragraph();
                     Run u1 = new Run(txt);
                     u1.Foreground = new SolidColorBrush(Colors.Black);
@@ -1295,7 +1295,7 @@ namespace TorneVik
             {
                 while (rdstar.Read() == true)
                 {
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     Paragraph p1 = new Paragraph();
                     Run u1 = new Run(txt);
                     u1.Foreground = new SolidColorBrush(Colors.Black);
@@ -1491,7 +1491,7 @@ namespace TorneVik
                     r14.Foreground = new SolidColorBrush(Colors.LightGreen);
                     r14.FontSize = 12;
 
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     d = "";
                     m = 0;
                     for (n = 0; n < txt.Length; n++)
@@ -1607,7 +1607,7 @@ namespace TorneVik
                     r11.MouseLeave += new System.Windows.Input.MouseEventHandler(this.RunOnDoc1SecMouseLeave);
                     r11.Foreground = new SolidColorBrush(Colors.DarkRed);
 
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     d = "";
                     m = 0;
                     // Scanner state: m is 1 inside a tag. '<' flushes the pending text as a black
@@ -1720,7 +1720,7 @@ namespace TorneVik
                     r11.MouseLeave += new System.Windows.Input.MouseEventHandler(this.RunOnDoc1SecMouseLeave);
                     r11.Foreground = new SolidColorBrush(Colors.DarkRed);
 
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     d = "";
                     m = 0;
                     for (n = 0; n < txt.Length; n++)
@@ -1841,7 +1841,7 @@ namespace TorneVik
                     r14.Foreground = new SolidColorBrush(Colors.LightGreen);
                     r14.FontSize = 12;
 
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     d = "";
                     m = 0;
                     for (n = 0; n < txt.Length; n++)
@@ -1957,7 +1957,7 @@ namespace TorneVik
                     r11.FontSize = 12;
                     r11.Foreground = new SolidColorBrush(Colors.LightPink);
 
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     Run r12 = new Run(txt);
                     r12.FontSize = 12;
                     r12.Foreground = new SolidColorBrush(Colors.Black);
@@ -2037,7 +2037,7 @@ namespace TorneVik
                     r11.MouseLeave += new System.Windows.Input.MouseEventHandler(this.RunOnDoc1SecMouseLeave);
                     r11.Foreground = new SolidColorBrush(Colors.DarkRed);
 
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     Run r12 = new Run(txt);
                     r12.FontSize = 12;
                     r12.Foreground = new SolidColorBrush(Colors.Black);
@@ -2106,7 +2106,7 @@ namespace TorneVik
                     r11.MouseLeave += new System.Windows.Input.MouseEventHandler(this.RunOnDoc1SecMouseLeave);
                     r11.Foreground = new SolidColorBrush(Colors.DarkRed);
 
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     Run r12 = new Run(txt);
                     r12.FontSize = 12;
                     r12.Foreground = new SolidColorBrush(Colors.Black);
@@ -2181,7 +2181,7 @@ namespace TorneVik
                     r11.FontSize = 12;
                     r11.Foreground = new SolidColorBrush(Colors.LightPink);
 
-                    txt = rdstar.GetString(0).ToString();
+                    txt = rdstar.GetString(0);
                     Run r12 = new Run(txt);
                     r12.FontSize = 12;
                     r12.Foreground = new SolidColorBrush(Colors.Black);
@@ -2371,7 +2371,7 @@ namespace TorneVik
             string d = "c:\\fhl";
             try
             {
-                s = System.Deployment.Application.ApplicationDeployment.CurrentDeployment.DataDirectory.ToString().Trim();
+                s = System.Deployment.Application.ApplicationDeployment.CurrentDeployment.DataDirectory.Trim();
                 //file to copy to data folder
                 file_source = s + "\\Files\\bible.db";
                 file_destination = d + "\\bible.db";
@@ -2580,7 +2580,7 @@ namespace TorneVik
                 row = 0;
                 while (row < myview.GetLength(0) && rdstar.Read() == true)
                 {
-                    engsx = rdstar.GetString(1).ToString().Trim();
+                    engsx = rdstar.GetString(1).Trim();
                     chapx = rdstar.GetInt16(2).ToString().Trim();
                     secx = rdstar.GetInt16(3).ToString().Trim();
                     myview[row, 0] = engsx;
