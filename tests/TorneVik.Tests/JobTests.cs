@@ -10,7 +10,7 @@ namespace TorneVik.Tests
 {
     /// <summary>
     /// Every job of Window1 ends in SQL against bible.db. These tests run each job's query as
-    /// Window1.xaml.cs writes it against the shipped src/Files/bible.db (see shared/jobs.md).
+    /// Window1.xaml.cs writes it against the shipped src/Files/bible.db.
     /// </summary>
     public class JobTests
     {
@@ -73,7 +73,7 @@ namespace TorneVik.Tests
         }
 
         [Fact]
-        public void job1_open_window_lists_books_and_shows_genesis_1()
+        public void open_window_lists_books_and_shows_genesis_1()
         {
             var books = rows("select engs, engf, chinesef, chineses, sengs, id from main order by id");
             Assert.Equal(new[] { "Gen", "John" }, books.Select(r => (string)r[0]));
@@ -86,7 +86,7 @@ namespace TorneVik.Tests
         }
 
         [Fact]
-        public void job2_choosing_a_book_lists_its_chapters()
+        public void choosing_a_book_lists_its_chapters()
         {
             var chaps = rows("select distinct chap from nstrunv where engs like @engs order by chap", ("@engs", "John%"));
             Assert.Equal(new long[] { 1, 3 }, chaps.Select(r => (long)r[0]));
@@ -95,7 +95,7 @@ namespace TorneVik.Tests
         }
 
         [Fact]
-        public void job3_choosing_a_chapter_shows_its_verses()
+        public void choosing_a_chapter_shows_its_verses()
         {
             Assert.Equal(2, sec_count("Gen", 2));
             Assert.Equal("天地萬物都造齊了。", verse("nstrunv", "Gen", 2, 1));
@@ -103,14 +103,14 @@ namespace TorneVik.Tests
         }
 
         [Fact]
-        public void job4_shows_unv_and_kjv()
+        public void shows_unv_and_kjv()
         {
             Assert.StartsWith("神愛世人", verse("nstrunv", "John", 3, 16));
             Assert.StartsWith("For God so loved the world", verse("nstrkjv", "John", 3, 16));
         }
 
         [Fact]
-        public void job5_strong_numbers_are_tagged_in_unv_and_kjv()
+        public void strong_numbers_are_tagged_in_unv_and_kjv()
         {
             Assert.Equal(new[] { "<WH7225>", "<WH430>", "<WH1254>", "<WH8064>", "<WH776>" },
                 Regex.Matches(verse("unv", "Gen", 1, 1), "<[^>]*>").Select(m => m.Value));
@@ -118,7 +118,7 @@ namespace TorneVik.Tests
         }
 
         [Fact]
-        public void job6_hovering_a_strong_number_picks_the_lexicons_of_its_testament()
+        public void hovering_a_strong_number_picks_the_lexicons_of_its_testament()
         {
             Assert.True(old_testament("Gen"));
             assert_lexicons(true, sn("<7225>"));
@@ -127,7 +127,7 @@ namespace TorneVik.Tests
         }
 
         [Fact]
-        public void job7_hovering_a_verse_shows_word_analysis_and_notes()
+        public void hovering_a_verse_shows_word_analysis_and_notes()
         {
             var p = ("@engs", (object)"Gen%");
             var heading = rows("select word, exp from lparsing  where engs like @engs and  chap=@chap and  sec=@sec and  wid=0 order by id", p, ("@chap", 1), ("@sec", 1));
@@ -154,14 +154,14 @@ namespace TorneVik.Tests
         }
 
         [Fact]
-        public void job8_every_sn_in_the_analysis_tables_has_lexicon_rows()
+        public void every_sn_in_the_analysis_tables_has_lexicon_rows()
         {
             foreach (var r in rows("select sn from lparsing where wid<>0")) { assert_lexicons(true, sn("<" + r[0] + ">")); }
             foreach (var r in rows("select sn from fhlwhparsing where wid<>0")) { assert_lexicons(false, sn("<" + r[0] + ">")); }
         }
 
         [Fact]
-        public void job9_search_finds_verses_in_each_scope()
+        public void search_finds_verses_in_each_scope()
         {
             string[,] scopes = {
                 { "select id, engs, chap, sec from nstrunv where txt like @st order by id", "神", "Gen John" },
